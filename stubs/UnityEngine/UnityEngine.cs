@@ -203,7 +203,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		static HashSet<(Rigidbody, Collider)> entered = new HashSet<(Rigidbody, Collider)>();
+		internal static HashSet<(Rigidbody, Collider)> entered = new HashSet<(Rigidbody, Collider)>();
 
 		public static bool Raycast (Ray ray, out RaycastHit hit, float distance) {
 			hit = new RaycastHit();
@@ -254,8 +254,6 @@ namespace UnityEngine {
 				}
 			}
 		}
-
-		internal static void Clear () { entered.Clear(); }
 	}
 
 	public static class Application {
@@ -279,7 +277,7 @@ namespace UnityEngine {
 			objects.Clear();
 			destroys.Clear();
 			started.Clear();
-			Physics.Clear();
+			Physics.entered.Clear();
 			pending = -1;
 			builder(level);
 			loadedLevel = level;
