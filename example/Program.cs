@@ -80,8 +80,8 @@ public static class Program {
 		return o;
 	}
 
-	static GameObject Child (GameObject parent, string name, string tag) {
-		GameObject o = Part(name, tag, 0, 0, 0);
+	// o, made at (0, 0, 0), then stands where its parent does
+	static GameObject Child (GameObject parent, GameObject o) {
 		o.transform.parent = parent.transform;
 		return o;
 	}
@@ -187,17 +187,15 @@ public static class Program {
 
 	static void Deflector (string tag, float x, float z) {
 		GameObject turn = Trigger(tag, tag, x, z);
-		GameObject triangle = Child(turn, "ucgen", "Brick");
+		GameObject triangle = Child(turn, Solid("ucgen", "Brick", 0, 0, 0));
 		triangle.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-		triangle.AddComponent<Collider>();
-		triangle.AddComponent<AudioSource>();
 		turn.AddComponent<deflector>().ucgen = triangle.GetComponent<Collider>();
 	}
 
 	static portal Portal (string name, float x, float z) {
 		GameObject gate = Trigger(name, "portal", x, z);
 		portal script = gate.AddComponent<portal>();
-		script.glow = Child(gate, name + "Glow", "Untagged");
+		script.glow = Child(gate, Part(name + "Glow", "Untagged", 0, 0, 0));
 		script.glow.active = false;
 		return script;
 	}
