@@ -79,6 +79,17 @@ public class JobTests {
 		Assert.True(Part("finalStar3").active && !Part("finalStar4").active);
 		Assert.Contains("load 3\n", Play("wait 100"));
 		Assert.Equal(5, PlayerPrefs.GetInt("levelStars1", -1));
+
+		PlayerPrefs.SetInt("levelStars1", 3);
+		PlayerPrefs.SetInt("levelStars2", 4);
+		Play(2, Tap + Up + "wait 200;" + Right + "wait 60;" + Down + "wait 200");
+		Assert.Equal(5, PlayerPrefs.GetInt("levelStars1", -1));
+		Assert.Equal(4, PlayerPrefs.GetInt("levelStars2", -1));
+
+		Play(3, "");
+		for (int i = 1; i <= 5; i++) Part("Star" + i).active = false;
+		Play(Tap + Up + "wait 200;" + Right + "wait 60;" + Down + "wait 200");
+		Assert.Equal(0, PlayerPrefs.GetInt("levelStars3", -1));
 	}
 
 	[Fact]

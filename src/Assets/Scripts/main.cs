@@ -142,9 +142,10 @@ public class main : MonoBehaviour {
 				if(transform.position.y > 40){
 					if(PlayerPrefs.GetInt("levelStars"+(Application.loadedLevel-1),-1) < myStars){
 						PlayerPrefs.SetInt("levelStars"+(Application.loadedLevel-1),myStars);
-						PlayerPrefs.SetInt("levelStars"+Application.loadedLevel,0);
 						PlayerPrefs.SetInt("lastLevel",Application.loadedLevel);
 					}
+					if(PlayerPrefs.GetInt("levelStars"+Application.loadedLevel,-1) < 0)
+						PlayerPrefs.SetInt("levelStars"+Application.loadedLevel,0);
 					nextLevel = Application.loadedLevel+1;
 					Loading = true;
 				}
