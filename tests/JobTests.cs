@@ -26,6 +26,7 @@ public class JobTests {
 	static GameObject Part (string name) => Application.objects.Find(o => o.name == name);
 	static Vector3 Ball => Part("ball").transform.position;
 	const string Tap = "down 400 240;up;", Up = "down 60 100;up;", Down = "down 60 20;up;", Left = "down 20 60;up;", Right = "down 100 60;up;";
+	const string ToTheExit = Tap + Up + "wait 200;" + Right + "wait 60;" + Down;
 
 	[Fact]
 	public void MenuNewGameContinueAndQuit () {
@@ -64,7 +65,7 @@ public class JobTests {
 
 	[Fact]
 	public void ExitSavesStarsUnlocksAndLoadsTheNextLevel () {
-		Play(2, Tap + Up + "wait 200;" + Right + "wait 60;" + Down + "wait 90");
+		Play(2, ToTheExit + "wait 90");
 		Assert.True(Ball.y > 0 && Part("finalText1").active && !Part("finalText0").active);
 		Assert.True(Part("finalStar1").active && Part("finalStar5").active);
 		Assert.Contains("load 3\n", Play("wait 100"));
@@ -74,7 +75,7 @@ public class JobTests {
 
 		Play(2, "");
 		Part("Star4").active = Part("Star5").active = false;
-		Play(Tap + Up + "wait 200;" + Right + "wait 60;" + Down + "wait 90");
+		Play(ToTheExit + "wait 90");
 		Assert.True(Part("finalText0").active && !Part("finalText1").active);
 		Assert.True(Part("finalStar3").active && !Part("finalStar4").active);
 		Assert.Contains("load 3\n", Play("wait 100"));
@@ -82,13 +83,13 @@ public class JobTests {
 
 		PlayerPrefs.SetInt("levelStars1", 3);
 		PlayerPrefs.SetInt("levelStars2", 4);
-		Play(2, Tap + Up + "wait 200;" + Right + "wait 60;" + Down + "wait 200");
+		Play(2, ToTheExit + "wait 200");
 		Assert.Equal(5, PlayerPrefs.GetInt("levelStars1", -1));
 		Assert.Equal(4, PlayerPrefs.GetInt("levelStars2", -1));
 
 		Play(3, "");
 		for (int i = 1; i <= 5; i++) Part("Star" + i).active = false;
-		Play(Tap + Up + "wait 200;" + Right + "wait 60;" + Down + "wait 200");
+		Play(ToTheExit + "wait 200");
 		Assert.Equal(0, PlayerPrefs.GetInt("levelStars3", -1));
 	}
 
