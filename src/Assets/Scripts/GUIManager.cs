@@ -12,15 +12,7 @@ public class explode : MonoBehaviour {
 		calculate_frame_time += Time.deltaTime;
 		if(calculate_frame_time > calculateTime){
 			renderer.material.color = new Color(1, 1, 1, alfa);
-			Vector3 localScale = transform.localScale;
-			localScale.x = scale;
-			transform.localScale = localScale;
-			localScale = transform.localScale;
-			localScale.y = scale;
-			transform.localScale = localScale;
-			localScale = transform.localScale;
-			localScale.z = scale;
-			transform.localScale = localScale;
+			transform.localScale = new Vector3(scale, scale, scale);
 			alfa -= 0.1f;
 			if(alfa < 0) alfa = 0;
 			scale += 0.15f;

@@ -40,17 +40,11 @@ public class deflector : MonoBehaviour {
 			
 			Vector3 position = collider.transform.position;
 			position.x = transform.position.x;
-			collider.transform.position = position;
-			position = collider.transform.position;
 			position.z = transform.position.z;
 			collider.transform.position = position;
 			Vector3 velocity = collider.rigidbody.velocity;
 			velocity.x = 0;
-			collider.rigidbody.velocity = velocity;
-			velocity = collider.rigidbody.velocity;
 			velocity.y = 0;
-			collider.rigidbody.velocity = velocity;
-			velocity = collider.rigidbody.velocity;
 			velocity.z = 0;
 			collider.rigidbody.velocity = velocity;
 			
