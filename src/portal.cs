@@ -44,18 +44,12 @@ public class portal : MonoBehaviour {
 		//check if we are not activated
 		if(activated == false){
 			activatePortal();
-			float x = 0;
-			float z = 0;
 			portal oppPortal = (portal)otherPortal.GetComponent(typeof(portal));
 			oppPortal.activatePortal();
 			//swap position
-			x = otherPortal.transform.position.x;
 			Vector3 position = collider.transform.position;
-			position.x = x;
-			collider.transform.position = position;
-			z = otherPortal.transform.position.z;
-			position = collider.transform.position;
-			position.z = z;
+			position.x = otherPortal.transform.position.x;
+			position.z = otherPortal.transform.position.z;
 			collider.transform.position = position;
 		}
 	}
