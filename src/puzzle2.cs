@@ -43,8 +43,7 @@ public class zip : MonoBehaviour {
 					//turn off our trigger
 					gameObject.SetActiveRecursively(false);
 					//clone our piece
-					GameObject method;
-					method = (GameObject)Instantiate(cloneBrick, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+					Instantiate(cloneBrick, transform.position, Quaternion.identity);
 				}
 				
 				calculate_frame_time = 0;

@@ -209,13 +209,11 @@ public class main : MonoBehaviour {
 			peritozu2.particleEmitter.emit = false;
 			moving = 0;
 		}else if(obj == "Star"){
-			GameObject tozu = null;
-			GameObject tozu2 = null;
-			tozu = (GameObject)Instantiate(peritozu1, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+			GameObject tozu = (GameObject)Instantiate(peritozu1, transform.position, Quaternion.identity);
 			tozu.particleEmitter.emit = true;
 			tozu.audio.Play();
 			Destroy(tozu, 3);
-			tozu2 = (GameObject)Instantiate(peritozu2, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+			GameObject tozu2 = (GameObject)Instantiate(peritozu2, transform.position, Quaternion.identity);
 			tozu2.particleEmitter.emit = true;
 			Destroy(tozu2, 1);
 			collision.collider.gameObject.SetActiveRecursively(false);
